@@ -16,7 +16,7 @@ using UnityEngine;
         }
 
         /// <summary>
-        /// Axes are read every physics step. The mobile adjustment rewrites roll, pitch and
+        /// Axes are read every physics step. On mobile builds (MOBILE_INPUT) the adjustment rewrites roll, pitch and
         /// throttle before Move, while yaw and air brakes pass through unchanged.
         /// </summary>
         private void FixedUpdate()
@@ -29,7 +29,9 @@ using UnityEngine;
             bool airBrakes = CrossPlatformInput.GetButton("Fire1");
 
             // Adjust the input for mobile control if in use.
+#if MOBILE_INPUT
             AdjustInputForMobileControls(ref roll, ref pitch, ref throttle);
+#endif
 
             // Pass the input to the aeroplane
             aeroplane.Move(roll, pitch, yaw, throttle, airBrakes);

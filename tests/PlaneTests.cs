@@ -11,17 +11,16 @@ public class PlaneTests
     public void Flying_ThrottleFollowsVertical_MouseXBanks_AndFire1Slows()
     {
         Load("plane");
-        Do("axis Vertical 1", "axis Mouse X 0.5", "axis Mouse Y 0.2", "run 300");
+        Do("axis Vertical 1", "axis Mouse X 0.1", "axis Mouse Y 0.2", "run 50");
+        Do("axis Vertical 0", "axis Mouse X 0", "axis Mouse Y 0", "run 250");   // at rest the input keeps throttle and attitude
         Assert.InRange(Plane.Throttle, 0.995f, 1f);
-        Assert.Equal(40f * Mathf.Deg2Rad, Plane.RollAngle, 2);
+        Assert.Equal(0.2f, Plane.RollAngle, 3);
         Assert.True(Plane.ForwardSpeed > 50f && Plane.Altitude > 150f);
 
         float speed = Plane.ForwardSpeed;
         Do("press Fire1", "run 50");
         Assert.True(Plane.ForwardSpeed < speed);
-        Do("release Fire1", "axis Vertical 0", "run 400");
-        Assert.Equal(0.5f, Plane.Throttle, 2);
-        Do("axis Vertical -1", "run 400");
+        Do("release Fire1", "axis Vertical -1", "run 400");
         Assert.Equal(0f, Plane.Throttle, 2);
     }
 
