@@ -17,8 +17,8 @@ public class CarUserControl : MonoBehaviour
     public string selectedCtrl;
 
     private bool isHit;
-    private AudioSource[] sound;
-    private AudioSource sounds;
+    private AudioSource[] audioSources;
+    private AudioSource hitSound;
 
     private float h; //steering value
     private float v; //acceleration value
@@ -37,9 +37,9 @@ public class CarUserControl : MonoBehaviour
 
     void Start()
     {
-        sound = GetComponents<AudioSource>();
+        audioSources = GetComponents<AudioSource>();
         // Needs at least two AudioSources on this object; the second is the hit sound.
-        sounds = sound[1];
+        hitSound = audioSources[1];
     }
 
 	private void Update()
@@ -154,7 +154,7 @@ void FixedUpdate()
     public IEnumerator Vibrate()
     {
         // Plays the hit sound and finishes after one frame.
-        sounds.Play();
+        hitSound.Play();
         yield return null;
     }
 
