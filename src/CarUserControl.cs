@@ -225,11 +225,10 @@ void FixedUpdate()
     /// </summary>
     private void TouchInput()
     {
-        Touch[] myTouches = new Touch[Input.touchCount];
-        int i = Input.touchCount;
-        myTouches = Input.touches;
+        Touch[] myTouches = Input.touches;
+        int touchCount = Input.touchCount;
 
-        if (i == 0)
+        if (touchCount == 0)
         {
             if (vTarget != 0)
             {
@@ -242,7 +241,7 @@ void FixedUpdate()
             return;
         }
 
-        if (i == 1)
+        if (touchCount == 1)
         {
             float x = Input.touches[0].position.x / Screen.width;
             float y = Input.touches[0].position.y / Screen.height;
@@ -296,7 +295,7 @@ void FixedUpdate()
             }
         }
 
-        if (i == 2)
+        if (touchCount == 2)
         {
             float x1 = Input.touches[0].position.x / Screen.width;
             float y1 = Input.touches[0].position.y / Screen.height;
